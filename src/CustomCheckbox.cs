@@ -38,12 +38,16 @@ namespace WindowsFormsApp1
             set
             {
                 // With animation off, the fill and label colour jump straight to their final
-                // values; with it on, they are left for AnimationTimer_Tick to move.
+                // values; with it on, they are left for AnimationTimer_Tick, started here, to move.
                 isChecked = value;
                 if (!Animated)
                 {
                     fillProgress = isChecked ? CheckboxSize : 0;
                     currentForeColor = isChecked ? CheckedForeColor : ForeColor;
+                }
+                else
+                {
+                    animationTimer.Start();
                 }
                 Invalidate();
             }

@@ -55,6 +55,11 @@ namespace WindowsFormsApp1
                     fillProgress = isChecked ? CheckboxSize : 0;
                     currentForeColor = isChecked ? CheckedForeColor : ForeColor;
                 }
+                else
+                {
+                    // With animation on, the fill timer moves fillProgress from where it is.
+                    animationTimer.Start();
+                }
 
                 Invalidate();
 

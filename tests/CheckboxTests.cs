@@ -140,6 +140,20 @@ public class CheckboxTests : IDisposable
     [Theory]
     [InlineData(typeof(CustomCheckbox))]
     [InlineData(typeof(CustomCheckbox1))]
+    public void Checked_set_from_code_animates_the_fill(Type type)
+    {
+        dynamic box = Activator.CreateInstance(type);
+        box.Checked = true;
+        Control control = Show((Control)box);
+        Assert.True(Eventually(() => FullyFilled(control)));
+
+        box.Checked = false;
+        Assert.True(Eventually(() => !CentreFilled(control)));
+    }
+
+    [Theory]
+    [InlineData(typeof(CustomCheckbox))]
+    [InlineData(typeof(CustomCheckbox1))]
     public void Hover_fades_border_and_label_and_back(Type type)
     {
         Control box = Show(type);
