@@ -73,11 +73,13 @@ public class CheckboxTests : IDisposable
     private static bool CentreFilled(Control box) => IsFill(Paint(box)[BoxX(box) + 10, 15]);
     private static bool FullyFilled(Control box) => IsFill(Paint(box)[BoxX(box) + 3, 15]);
 
-    // The label's pixels: every column outside the box and its border.
+    // The label's columns: every one outside the box and its border.
+    private static bool InLabel(Control box, int x) => x < BoxX(box) - 2 || x > BoxX(box) + 22;
+
     private static Color[] Label(Control box)
     {
         Color[,] pixels = Paint(box);
-        return Enumerable.Range(0, box.Width).Where(x => x < BoxX(box) - 2 || x > BoxX(box) + 22)
+        return Enumerable.Range(0, box.Width).Where(x => InLabel(box, x))
             .SelectMany(x => Enumerable.Range(0, box.Height).Select(y => pixels[x, y])).ToArray();
     }
 
@@ -95,7 +97,7 @@ public class CheckboxTests : IDisposable
         Assert.False(IsInk(pixels[boxX + 10, 15]));
 
         int[] inkColumns = Enumerable.Range(0, box.Width)
-            .Where(x => x < boxX - 2 || x > boxX + 22)
+            .Where(x => InLabel(box, x))
             .Where(x => Enumerable.Range(0, box.Height).Any(y => IsInk(pixels[x, y]))).ToArray();
         Assert.NotEmpty(inkColumns);
         Assert.All(inkColumns, x => Assert.InRange(x, labelFrom, labelTo));
