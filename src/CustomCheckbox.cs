@@ -224,7 +224,7 @@ namespace WindowsFormsApp1
                     int progressX = checkboxX + (CheckboxSize - progressSize) / 2;
                     int progressY = checkboxY + (CheckboxSize - progressSize) / 2;
 
-                    using (GraphicsPath path = RoundedPath(progressX, progressY, progressSize, CheckboxRadius))
+                    using (GraphicsPath path = RoundedPath(progressX, progressY, progressSize, Math.Min(CheckboxRadius, progressSize)))
                     {
                         g.FillPath(brush, path);
                     }
@@ -285,14 +285,19 @@ namespace WindowsFormsApp1
         }
 
         /// <summary>
-        /// Disposes the designer container when present, then lets the base class release the
-        /// control.
+        /// Disposes the designer container when present and both timers, then lets the base class
+        /// release the control.
         /// </summary>
         protected override void Dispose(bool disposing)
         {
             if (disposing && components != null)
             {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                animationTimer.Dispose();
+                hoverAnimationTimer.Dispose();
             }
             base.Dispose(disposing);
         }

@@ -231,7 +231,7 @@ namespace WindowsFormsApp1
                     int fillX = x + (CheckboxSize - fillSize) / 2;
                     int fillY = y + (CheckboxSize - fillSize) / 2;
 
-                    using (GraphicsPath fillPath = RoundedPath(fillX, fillY, fillSize, CheckboxRadius))
+                    using (GraphicsPath fillPath = RoundedPath(fillX, fillY, fillSize, Math.Min(CheckboxRadius, fillSize)))
                     {
                         g.FillPath(fillBrush, fillPath);
                     }
@@ -313,6 +313,11 @@ namespace WindowsFormsApp1
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                animationTimer.Dispose();
+                hoverAnimationTimer.Dispose();
             }
             base.Dispose(disposing);
         }
