@@ -110,17 +110,8 @@ namespace WindowsFormsApp1
 
         private void RoundedCheckbox_Click(object sender, EventArgs e)
         {
-            // Going through the Checked setter means the non-animated case has already snapped its
-            // state before the branch below.
+            // The Checked setter snaps or starts the fill and repaints.
             Checked = !Checked;
-            if (Animated)
-            {
-                animationTimer.Start();
-            }
-            else
-            {
-                Invalidate();
-            }
         }
 
         /// <summary>

@@ -120,15 +120,6 @@ namespace WindowsFormsApp1
             // With Animated on, the setter leaves fillProgress where it is, so a click during an
             // animation reverses it from its current size.
             Checked = !Checked;
-
-            if (Animated)
-            {
-                animationTimer.Start();
-            }
-            else
-            {
-                Invalidate();
-            }
         }
 
         private void CustomCheckbox1_MouseEnter(object sender, EventArgs e)
